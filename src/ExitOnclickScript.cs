@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ExitOnclickScript : MonoBehaviour
+{
+
+	public void quitOnClick()
+	{
+		Application.Quit();
+	}
+}

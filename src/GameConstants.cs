@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GameConstants : MonoBehaviour
+{
+
+	public static bool soomlaInit = false;
+
+	void Start()
+	{
+
+	}
+
+
+
+}
