@@ -22,6 +22,7 @@ public class GameplayScript : MonoBehaviour
     public static int counter = 0;
     public VehicleManager vehiceObj;
     int mode;
+    int parkingPoints;
 
     void Awake()
     {
@@ -82,6 +83,10 @@ public class GameplayScript : MonoBehaviour
 	void Start()
     {
 		isGameComplete = false;
+		isGameStarted = true;
+		counter = 0;
+		parkingPoints = FindObjectsOfType<parkingPiontScript> ().Length;
+		ShowGameButtons ();
         currentTime = LevelTime;
         int soundControl = PlayerPrefs.GetInt("Sound",1);
         print("Num = " + soundControl);
@@ -190,6 +195,10 @@ public class GameplayScript : MonoBehaviour
 
     void Update()
 	{
+		if (isGameStarted && !isGameComplete && counter == parkingPoints) {
+			GameCompleteforAdsCalling ();
+			isGameComplete = true;
+		}
 		if (isGameStarted && currentTime > 0f && !PauseMenuScript.isGamePaused) {
 			if (mode == 0 || mode == 2) {
 				currentTime -= Time.deltaTime;
