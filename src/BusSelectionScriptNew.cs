@@ -398,6 +398,8 @@ public class BusSelectionScriptNew : MonoBehaviour
 		cashText.text = ""+coins;
 		BusPriceText.text = "";
 		demoCoin.SetActive (false);
+		ownedImage.SetActive (true);
+		selectBtn.SetActive (true);
 	}
 	#endregion
 

@@ -104,6 +104,7 @@ public class GarageTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Bus2Status"));
         Assert.Equal(500, PlayerPrefs.GetInt("UsersCash"));
         Assert.Equal("500", garage.cashText.text);
+        Assert.True(garage.ownedImage.activeSelf && garage.selectBtn.activeSelf);
     }
 
     [Fact]
