@@ -137,9 +137,7 @@ public class GameplayScript : MonoBehaviour
     /*** Boost Nitro for booster Mode***/
     public void BoostBtn(bool nitro)
     {
-        #region api 11 vehicle
         VehicleNitro.boost = nitro;
-        #endregion
 
         if (PlayerPrefs.GetInt("Sound",1) == 1)
         {
