@@ -33,7 +33,7 @@ public class BusSelectionScriptNew : MonoBehaviour
         Soomla.Store.StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
         Soomla.Store.StoreEvents.OnItemPurchased += onItemPurchased;
 
-        GameObject instancedPrefab = Instantiate(Resources.Load("EnvBusSelection", typeof(GameObject))) as GameObject;
+        Instantiate(Resources.Load("EnvBusSelection", typeof(GameObject)));
         
 	}
 

@@ -29,23 +29,23 @@ public class GameplayScript : MonoBehaviour
 		int levelNo = SceneManager.GetActiveScene().buildIndex;
 		if (levelNo == 3 || levelNo == 8)
 		{
-			GameObject instancedPrefab = Instantiate(Resources.Load("Env1", typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("Env1", typeof(GameObject)));
 		}
 		if (levelNo == 4 || levelNo == 9)
 		{
-			GameObject instancedPrefab = Instantiate(Resources.Load("ENv2", typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("ENv2", typeof(GameObject)));
 		}
 		if (levelNo == 5 || levelNo == 10)
 		{
-			GameObject instancedPrefab = Instantiate(Resources.Load("Env3", typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("Env3", typeof(GameObject)));
 		}
 		if (levelNo == 6 || levelNo == 11)
 		{
-			GameObject instancedPrefab = Instantiate(Resources.Load("ENv4Trees", typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("ENv4Trees", typeof(GameObject)));
 		}
 		if (levelNo == 7 || levelNo == 12)
 		{
-			GameObject instancedPrefab = Instantiate(Resources.Load("Env5", typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("Env5", typeof(GameObject)));
 		}
 
        
