@@ -26,24 +26,24 @@ public class GameplayScript : MonoBehaviour
 
     void Awake()
     {
-		int levelNo = SceneManager.GetActiveScene().buildIndex;
-		if (levelNo == 3 || levelNo == 8)
+		int buildIndex = SceneManager.GetActiveScene().buildIndex;
+		if (buildIndex == 3 || buildIndex == 8)
 		{
 			Instantiate(Resources.Load("Env1", typeof(GameObject)));
 		}
-		if (levelNo == 4 || levelNo == 9)
+		if (buildIndex == 4 || buildIndex == 9)
 		{
 			Instantiate(Resources.Load("ENv2", typeof(GameObject)));
 		}
-		if (levelNo == 5 || levelNo == 10)
+		if (buildIndex == 5 || buildIndex == 10)
 		{
 			Instantiate(Resources.Load("Env3", typeof(GameObject)));
 		}
-		if (levelNo == 6 || levelNo == 11)
+		if (buildIndex == 6 || buildIndex == 11)
 		{
 			Instantiate(Resources.Load("ENv4Trees", typeof(GameObject)));
 		}
-		if (levelNo == 7 || levelNo == 12)
+		if (buildIndex == 7 || buildIndex == 12)
 		{
 			Instantiate(Resources.Load("Env5", typeof(GameObject)));
 		}
